@@ -182,6 +182,8 @@ public class GameManager : MonoBehaviour
 							{
 								wind.SetActive(false);
 							}
+
+							windPower.fillAmount = Mathf.Abs(tempwindvalue) / 20;
 						}
 					}
 				}

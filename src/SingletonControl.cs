@@ -18,12 +18,14 @@ public class SingletonControl : MonoBehaviour {
 		if(oTime <= 0)
 		{
 			PlayerPrefs.SetInt("ticket", 3);
+			PlayerPrefs.SetString("language", "English");
 
 		}
 		oTime +=1;
 		PlayerPrefs.SetInt ("firstTime", oTime);
 		// Keeps this object across scene loads so its Update keeps running.
 		DontDestroyOnLoad(gameObject.transform);
+		Application.LoadLevel("MainScene");
 
 	}
 
