@@ -177,7 +177,7 @@ namespace UnityEngine {
 	public static class Resources {
 		public static Object Load(string path, Type systemTypeInstance) {
 			var file = Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources"), path + ".*").FirstOrDefault();
-			return file == null ? null : new TextAsset { name = path, text = File.ReadAllText(file) };
+			return file == null ? null : new TextAsset { text = File.ReadAllText(file) };
 		}
 	}
 
