@@ -60,9 +60,9 @@ public class MainMenuControl : MonoBehaviour {
 			// negative count.
 			if(PlayerPrefs.GetInt("ticket") > 0)
 			{
-			int tctk = PlayerPrefs.GetInt("ticket");
-			tctk -= 1;
-			PlayerPrefs.SetInt("ticket", tctk);
+			int tic = PlayerPrefs.GetInt("ticket");
+			tic -= 1;
+			PlayerPrefs.SetInt("ticket", tic);
 			UM_AdManager.ShowInterstitialAd();
 				Application.LoadLevel("Game");
 			}

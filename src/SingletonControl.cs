@@ -14,15 +14,15 @@ public class SingletonControl : MonoBehaviour {
 		UM_AdManager.Init();
 		// "firstTime" counts runs of this Start. Only a value of zero or below grants the three
 		// starting tickets.
-		int oTime = PlayerPrefs.GetInt("firstTime");
-		if(oTime <= 0)
+		int runCount = PlayerPrefs.GetInt("firstTime");
+		if(runCount <= 0)
 		{
 			PlayerPrefs.SetInt("ticket", 3);
 			PlayerPrefs.SetString("language", "English");
 
 		}
-		oTime +=1;
-		PlayerPrefs.SetInt ("firstTime", oTime);
+		runCount +=1;
+		PlayerPrefs.SetInt ("firstTime", runCount);
 		// Keeps this object across scene loads so its Update keeps running.
 		DontDestroyOnLoad(gameObject.transform);
 		Application.LoadLevel("MainScene");
@@ -55,10 +55,10 @@ public class SingletonControl : MonoBehaviour {
 			{
 				Advertisement.Show("rewardedVideoZone");
 				// The five tickets are added when Show is called.
-				int tctk = PlayerPrefs.GetInt("ticket");
-				tctk += 5;
-				PlayerPrefs.SetInt("ticket", tctk);
-				lblTicketCount.text = ""+ tctk.ToString();
+				int tic = PlayerPrefs.GetInt("ticket");
+				tic += 5;
+				PlayerPrefs.SetInt("ticket", tic);
+				lblTicketCount.text = ""+ tic.ToString();
 
 			}
 
@@ -71,10 +71,10 @@ public class SingletonControl : MonoBehaviour {
 	public void ShowAd()
 	{
 
-		int oTime = PlayerPrefs.GetInt("firstTime");
+		int runCount = PlayerPrefs.GetInt("firstTime");
 		// Shown only from the second run on. It is retried each frame until ready, then once per
 		// instance.
-		if(oTime >= 2)
+		if(runCount >= 2)
 		{
 			if(adShown == false)
 			{
