@@ -15,7 +15,7 @@ public class GameButtonControl : MonoBehaviour {
 			var N = JSON.Parse(txt.text);
 			int tic = PlayerPrefs.GetInt("ticket");
 			lblTicket.text = ""+N["playagain"]+" ("+N["tickets"]+" : "+tic.ToString()+")";
-			lblMainMenu.text = ""+N["mainmenu"];
+			lblMainMenu.text = N["mainmenu"];
 		}
 	}
 	

@@ -32,8 +32,8 @@ public class LevelManager : MonoBehaviour {
 		TextAsset txt = (TextAsset)Resources.Load(assetString, typeof(TextAsset));
 		var N = JSON.Parse(txt.text);
 		lblLevel.text = ""+N["level"]+" : "+currentLevel;
-		lblWind.text = ""+N["wind"];
-		lblPower.text = ""+N["power"];
+		lblWind.text = N["wind"];
+		lblPower.text = N["power"];
 	}
 	
 	// Update is called once per frame

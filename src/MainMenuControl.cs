@@ -36,9 +36,9 @@ public class MainMenuControl : MonoBehaviour {
 		assetString = PlayerPrefs.GetString("language");
 		TextAsset txtAsset = (TextAsset)Resources.Load(assetString, typeof(TextAsset));
 		
-		lblPlay.text = "" + JSON.Parse (txtAsset.text)["game"];
-		lblBack.text = "" + JSON.Parse (txtAsset.text)["back"];
-		lblGame.text = "" + JSON.Parse (txtAsset.text)["game"];
+		lblPlay.text = JSON.Parse (txtAsset.text)["game"];
+		lblBack.text = JSON.Parse (txtAsset.text)["back"];
+		lblGame.text = JSON.Parse (txtAsset.text)["game"];
 		// Shows "<tickets> <required> : 1", the one-ticket cost of a match.
 		lblRequired.text = JSON.Parse (txtAsset.text)["tickets"]+ " " + JSON.Parse (txtAsset.text)["required"] + " : 1";
 		lblTraining.text = JSON.Parse (txtAsset.text)["training"];

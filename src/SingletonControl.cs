@@ -58,7 +58,7 @@ public class SingletonControl : MonoBehaviour {
 				int tic = PlayerPrefs.GetInt("ticket");
 				tic += 5;
 				PlayerPrefs.SetInt("ticket", tic);
-				lblTicketCount.text = ""+ tic.ToString();
+				lblTicketCount.text = tic.ToString();
 
 			}
 
