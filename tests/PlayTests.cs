@@ -6,10 +6,10 @@ using Xunit;
 
 // One class, so the tests run one at a time: the engine's state is static. Each starts a first run
 // booted into MainScene, with the program's output caught.
-public class JobTests {
+public class PlayTests {
 	readonly StringWriter output = new StringWriter();
 
-	public JobTests() {
+	public PlayTests() {
 		Console.SetOut(output);
 		PlayerPrefs.DeleteAll();
 		Advertisement.ready = true;
